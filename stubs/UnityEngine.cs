@@ -232,10 +232,13 @@ namespace UnityEngine
                 if (root.activeSelf) Activate(root);
         }
 
-        /// <summary>One frame: the tracked head pose, Start for new behaviours, Update, coroutines, LateUpdate.</summary>
+        /// <summary>
+        /// One frame: Start for new behaviours, Update, coroutines, LateUpdate. While XR is on, the main
+        /// camera takes the head pose before the scripts run and again after them, as the headset renders.
+        /// </summary>
         public static void Frame()
         {
-            if (XRSettings.enabled && Camera.main != null) Camera.main.transform.localRotation = HeadPose;
+            Track();
             var behaviours = Roots.SelectMany(g => g.GetComponentsInChildren<MonoBehaviour>(true)).ToList();
             foreach (MonoBehaviour b in behaviours)
             {
@@ -249,7 +252,13 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines.ToList())
                 if (coroutines.Contains(c) && !Step(c)) coroutines.Remove(c);
             Run(behaviours, "LateUpdate");
+            Track();
             Input.Clear();
+        }
+
+        static void Track()
+        {
+            if (XRSettings.enabled && Camera.main != null) Camera.main.transform.localRotation = HeadPose;
         }
 
         static void Run(List<MonoBehaviour> behaviours, string message)
@@ -271,7 +280,7 @@ namespace UnityEngine
             if (method != null) Call(b, message, () => method.Invoke(b, null));
         }
 
-        public static void Call(object script, string method, Action action)
+        internal static void Call(object script, string method, Action action)
         {
             try
             {
