@@ -147,7 +147,7 @@ namespace UnityEngine
                 }
                 if (near > far) continue;
                 best = near;
-                hit = new RaycastHit { transform = g.transform, distance = near };
+                hit = new RaycastHit { transform = g.transform };
             }
             return hit.transform != null;
         }
@@ -185,7 +185,7 @@ namespace UnityEngine
         /// <summary>This renderer's own copy of its material, made on first use.</summary>
         public Material material
         {
-            get => instance ??= sharedMaterial = new Material { color = sharedMaterial.color, mainTexture = sharedMaterial.mainTexture, name = sharedMaterial.name };
+            get => instance ??= sharedMaterial = new Material { color = sharedMaterial.color, mainTexture = sharedMaterial.mainTexture };
             set => instance = sharedMaterial = value;
         }
     }
@@ -223,9 +223,8 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture;
-        public Rect rect;
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect, name = texture.name };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, name = texture.name };
     }
 
     public static class JsonUtility
