@@ -358,7 +358,7 @@ namespace UnityEngine
         internal static GameObject Instantiate(GameObject original, Transform parent)
         {
             var map = new Dictionary<object, object>();
-            GameObject copy = Copy(original, map);
+            GameObject copy = Copy(original, parent, map);
             foreach (var pair in map)
             {
                 if (!(pair.Key is Component from)) continue;
@@ -367,8 +367,6 @@ namespace UnityEngine
                         if (f.IsPublic || f.IsDefined(typeof(SerializeField)))
                             f.SetValue(pair.Value, Remap(f.GetValue(from), map));
             }
-            copy.transform.parentTransform = parent;
-            parent?.children.Add(copy.transform);
             Changed(copy, false);
             return copy;
         }
@@ -380,19 +378,16 @@ namespace UnityEngine
             return value != null && map.TryGetValue(value, out object copy) ? copy : value;
         }
 
-        static GameObject Copy(GameObject original, Dictionary<object, object> map)
+        static GameObject Copy(GameObject original, Transform parent, Dictionary<object, object> map)
         {
             var copy = new GameObject(original.name, original.transform.GetType()) { tag = original.tag, self = original.self };
+            copy.transform.parentTransform = parent;
+            parent?.children.Add(copy.transform);
             map[original] = copy;
             map[original.transform] = copy.transform;
             foreach (Component c in original.components.Skip(1))
                 map[c] = copy.Attach((Component)Activator.CreateInstance(c.GetType(), true));
-            foreach (Transform child in original.transform)
-            {
-                GameObject childCopy = Copy(child.gameObject, map);
-                childCopy.transform.parentTransform = copy.transform;
-                copy.transform.children.Add(childCopy.transform);
-            }
+            foreach (Transform child in original.transform) Copy(child.gameObject, copy.transform, map);
             return copy;
         }
     }
