@@ -258,7 +258,8 @@ namespace UnityEngine
 
         static void Track()
         {
-            if (XRSettings.enabled && Camera.main != null) Camera.main.transform.localRotation = HeadPose;
+            Camera main = Camera.main;
+            if (XRSettings.enabled && main != null) main.transform.localRotation = HeadPose;
         }
 
         static void Run(List<MonoBehaviour> behaviours, string message)
