@@ -54,10 +54,17 @@ public class ParseJsonVideos : MonoBehaviour {
 	{
 		var product_get = new WWW("http://catalog.example/json-android-unity.json");
 		// Waits until the request finishes. The text is then parsed as a single object holding a
-		// "video" array.
+		// "video" array. A failed download or an empty body leaves Loading shown and is tried again
+		// after five seconds.
 		yield return product_get;
 		json = product_get.text;
-		VideoData data = JsonUtility.FromJson<VideoData>(json);
+		VideoData data = string.IsNullOrEmpty(product_get.error) ? JsonUtility.FromJson<VideoData>(json) : null;
+		if (data == null)
+		{
+			yield return new WaitForSeconds(5f);
+			StartCoroutine(CheckVideo());
+			yield break;
+		}
 		int itemCount = data.video.Count;
 		foreach (videoObject videoData in data.video)
         {

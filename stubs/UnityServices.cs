@@ -18,6 +18,21 @@ namespace UnityEngine
         public static float deltaTime => 1f / 60;
     }
 
+    /// <summary>Holds a coroutine until this many seconds of frames have run.</summary>
+    public sealed class WaitForSeconds : System.Collections.IEnumerator
+    {
+        float left;
+
+        public WaitForSeconds(float seconds)
+        {
+            left = seconds;
+        }
+
+        public object Current => null;
+        public bool MoveNext() => (left -= Time.deltaTime) > 0;
+        public void Reset() { }
+    }
+
     public enum KeyCode { None = 0, Escape = 27 }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -229,13 +244,18 @@ namespace UnityEngine
 
     public static class JsonUtility
     {
-        public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, new JsonSerializerOptions { IncludeFields = true });
+        /// <summary>Null or empty text gives the default value.</summary>
+        public static T FromJson<T>(string json) => string.IsNullOrEmpty(json) ? default : JsonSerializer.Deserialize<T>(json, new JsonSerializerOptions { IncludeFields = true });
     }
 
-    /// <summary>An HTTP download through HttpClient, so HttpClient.DefaultProxy applies; done when made.</summary>
+    /// <summary>
+    /// An HTTP download through HttpClient, so HttpClient.DefaultProxy applies; done when made. A failure
+    /// or an error status leaves no bytes and sets error.
+    /// </summary>
     public class WWW
     {
         public readonly byte[] bytes;
+        public readonly string error;
 
         public WWW(string url)
         {
@@ -244,9 +264,10 @@ namespace UnityEngine
                 using var client = new HttpClient();
                 bytes = client.GetByteArrayAsync(url).GetAwaiter().GetResult();
             }
-            catch (Exception)
+            catch (Exception e)
             {
                 bytes = new byte[0];
+                error = e.Message;
             }
         }
 

@@ -23,6 +23,14 @@ public class JobTests
         Assert.Equal(Videos(2), Cards("Doc", false));
         Assert.Equal(new[] { "PageItem", "Video 4" }, Cards("Pool", false));
         Assert.Equal("Video 4", Get<Text>("Title").text);
+
+        File.Move(app.Www("json-android-unity.json"), app.Www("later.json"));
+        app.Restart();
+        Assert.NotNull(Find("Loading"));
+        File.Move(app.Www("later.json"), app.Www("json-android-unity.json"));
+        app.Run("frames 300");
+        Assert.Null(Find("Loading"));
+        Assert.NotNull(Find("Menu"));
     }
 
     [Fact]
