@@ -149,6 +149,14 @@ public class VideosInfos : MonoBehaviour
                 WWW imageIcon = new WWW(videosinfos.VideoBanner);
                 yield return imageIcon;
                 var bytes = imageIcon.bytes;
+                bool failed = !string.IsNullOrEmpty(imageIcon.error);
+                imageIcon.Dispose();
+                // A failed download is neither cached nor marked loaded, so the next enable asks again.
+                if (failed)
+                {
+                    CR_Running = false;
+                    yield break;
+                }
                 byte[] byteTexture;
                 if (cacheable)
                 {

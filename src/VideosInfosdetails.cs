@@ -152,6 +152,15 @@ public class VideosInfosdetails : MonoBehaviour
             WWW imageIcon = new WWW(videosinfos.VideoImg1);
             yield return imageIcon;
             var bytes = imageIcon.bytes;
+            bool failed = !string.IsNullOrEmpty(imageIcon.error);
+            imageIcon.Dispose();
+            // A failed download is not cached; DefautImg stays and the next enable asks again.
+            if (failed)
+            {
+                LoadingDetails.SetActive(false);
+                CR_Running = false;
+                yield break;
+            }
             byte[] byteTexture;
             if (cacheable)
             {

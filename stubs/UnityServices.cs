@@ -252,7 +252,7 @@ namespace UnityEngine
     /// An HTTP download through HttpClient, so HttpClient.DefaultProxy applies; done when made. A failure
     /// or an error status leaves no bytes and sets error.
     /// </summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         public readonly byte[] bytes;
         public readonly string error;
@@ -272,6 +272,9 @@ namespace UnityEngine
         }
 
         public string text => Encoding.UTF8.GetString(bytes);
+
+        /// <summary>Each download's client is released when it ends, so nothing is left to free.</summary>
+        public void Dispose() { }
     }
 }
 

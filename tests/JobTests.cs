@@ -77,11 +77,19 @@ public class JobTests
     [Fact]
     public void Card_downloads_caches_and_shows_its_banner()
     {
-        using var app = new App("1");
+        using var app = new App("1", "1");
         RawImage thumb = Get<RawImage>("Video 1/Thumb");
         Assert.Equal((48, 48), (thumb.texture.width, thumb.texture.height));
         Assert.Equal(new Vector2(180, 180), ((RectTransform)thumb.transform).sizeDelta);
         Assert.Equal(File.ReadAllBytes(app.Www("fileupload/files/banner1.png")), File.ReadAllBytes(app.Data("banner1.png")));
+
+        File.Move(app.Www("fileupload/files/banner2.png"), app.Www("later.png"));
+        File.Delete(app.Data("banner2.png"));
+        app.Restart();
+        Assert.False(File.Exists(app.Data("banner2.png")));
+        File.Move(app.Www("later.png"), app.Www("fileupload/files/banner2.png"));
+        app.Run("click TabAnimation", "click TabLatest");
+        Assert.Equal(80, Get<RawImage>("Video 2/Thumb").texture.width);
     }
 
     [Fact]
@@ -95,6 +103,15 @@ public class JobTests
         Assert.Equal((64, 64), (image.width, image.height));
         Assert.True(File.Exists(app.Data("image2.png")));
         Assert.Null(Find("DetailsLoading"));
+
+        File.Move(app.Www("fileupload/files/image1.png"), app.Www("later.png"));
+        app.Run("click DetailsClose", "click Video 1");
+        Assert.Null(Find("DetailsLoading"));
+        Assert.Equal("default", Get<RawImage>("DetailsImage").texture.name);
+        File.Move(app.Www("later.png"), app.Www("fileupload/files/image1.png"));
+        app.Run("click DetailsClose", "click Video 1");
+        Assert.Null(Find("DetailsLoading"));
+        Assert.True(File.Exists(app.Data("image1.png")));
     }
 
     [Fact]
