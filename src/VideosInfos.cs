@@ -161,7 +161,8 @@ public class VideosInfos : MonoBehaviour
                 if (cacheable)
                 {
                     // The bytes are read back from the file just written, so the texture comes
-                    // from the cached copy.
+                    // from the cached copy. A name that keeps folder parts gets its folders first.
+                    System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
                     System.IO.File.WriteAllBytes(path, bytes);
                     byteTexture = System.IO.File.ReadAllBytes(path);
                 }

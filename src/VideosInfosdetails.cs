@@ -164,7 +164,9 @@ public class VideosInfosdetails : MonoBehaviour
             byte[] byteTexture;
             if (cacheable)
             {
-                // Reading the file back makes the texture come from the cached copy.
+                // Reading the file back makes the texture come from the cached copy. A name that
+                // keeps folder parts gets its folders first.
+                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
                 System.IO.File.WriteAllBytes(path, bytes);
                 byteTexture = System.IO.File.ReadAllBytes(path);
             }

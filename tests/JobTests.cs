@@ -104,14 +104,17 @@ public class JobTests
         Assert.True(File.Exists(app.Data("image2.png")));
         Assert.Null(Find("DetailsLoading"));
 
+        string json = app.Www("json-android-unity.json");
+        File.WriteAllText(json, File.ReadAllText(json).Replace(Files + "image1.png", "http://cdn.test/fileupload/files/image1.png"));
         File.Move(app.Www("fileupload/files/image1.png"), app.Www("later.png"));
-        app.Run("click DetailsClose", "click Video 1");
+        app.Restart();
+        app.Run("click Video 1");
         Assert.Null(Find("DetailsLoading"));
         Assert.Equal("default", Get<RawImage>("DetailsImage").texture.name);
         File.Move(app.Www("later.png"), app.Www("fileupload/files/image1.png"));
         app.Run("click DetailsClose", "click Video 1");
         Assert.Null(Find("DetailsLoading"));
-        Assert.True(File.Exists(app.Data("image1.png")));
+        Assert.True(File.Exists(app.Data("http:/cdn.test/fileupload/files/image1.png")));
     }
 
     [Fact]
