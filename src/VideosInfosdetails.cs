@@ -99,6 +99,12 @@ public class VideosInfosdetails : MonoBehaviour
 
     void OnDisable()
     {
+        // The image loaded on this visit is freed; the next enable loads it again.
+        RawImage img = VideosThumb.GetComponent<RawImage>();
+        if (img.texture != DefautImg)
+        {
+            Destroy(img.texture);
+        }
     }
 
     /// <summary>

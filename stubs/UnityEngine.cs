@@ -20,6 +20,9 @@ namespace UnityEngine
         {
             return (T)(Object)Engine.Instantiate(original as GameObject, parent);
         }
+
+        /// <summary>The scripts destroy only textures, and these hold no pixels, so there is nothing to free.</summary>
+        public static void Destroy(Object obj) { }
     }
 
     public sealed class GameObject : Object
