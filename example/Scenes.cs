@@ -18,7 +18,6 @@ public static class Scenes
     static void Load(Action build)
     {
         GvrControllerInput.State = GvrConnectionState.Disconnected;
-        GvrControllerInput.ClickButtonDown = GvrControllerInput.AppButtonDown = GvrControllerInput.HomeButtonDown = false;
         GvrPointerInputModule.Pointer = null;
         Engine.Load(build);
     }
