@@ -92,7 +92,7 @@ public class ParseJsonVideos : MonoBehaviour {
 			// only in their category tab.
 			if (item < 32)
 			{
-				GameObject NewPage = (GameObject)Instantiate (PageItem, Pool.transform);
+				GameObject NewPage = Instantiate (PageItem, Pool.transform);
 				NewPage.name = VideoStat.VideoTitle;
 				
 				
@@ -121,7 +121,7 @@ public class ParseJsonVideos : MonoBehaviour {
 			
 			// A category card is made for every video. If item_category is not one of "1" to "6",
 			// the card stays under Pool with its template position.
-			GameObject NewPageCat = (GameObject)Instantiate (PageItem, Pool.transform);
+			GameObject NewPageCat = Instantiate (PageItem, Pool.transform);
 			NewPageCat.name = VideoStat.VideoTitle;
 			// Category numbers are compared as strings, so "01" or " 1" matches no tab.
 			if (VideoStat.VideoCatNumber == "1")
