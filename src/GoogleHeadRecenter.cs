@@ -14,11 +14,11 @@ public class GoogleHeadRecenter : MonoBehaviour {
 		if (GvrControllerInput.AppButtonDown) {
 
 			Quaternion rotation = GvrVRHelpers.GetHeadRotation();
-			base.gameObject.GetComponent<Transform>().rotation = rotation;
+			gameObject.GetComponent<Transform>().rotation = rotation;
 		}
 
 		if (GvrControllerInput.HomeButtonDown) {
-			base.gameObject.GetComponent<Transform>().rotation = Quaternion.Euler(0f, 0f, 0f);
+			gameObject.GetComponent<Transform>().rotation = Quaternion.identity;
 		}
 	}
 }
