@@ -202,14 +202,14 @@ public class VideoControlDisplay : MonoBehaviour
     /// </summary>
     public void ViewControlVideo()
     {
-        Camera PlayerCam = Camera.main;
-        var pos = PlayerCam.transform.position;
-        var camparent = PlayerCam.transform.parent;
-        var voparent = PlayerCamera.transform.parent;
-        voparent.position = camparent.position;
-        voparent.rotation = camparent.rotation;
+        Camera camMain = Camera.main;
+        var pos = camMain.transform.position;
+        var parentMainCam = camMain.transform.parent;
+        var parentVideoCam = PlayerCamera.transform.parent;
+        parentVideoCam.position = parentMainCam.position;
+        parentVideoCam.rotation = parentMainCam.rotation;
 
-        var camrotation = PlayerCam.transform.rotation.eulerAngles;
+        var camrotation = camMain.transform.rotation.eulerAngles;
         camrotation.z = 0f;
         var rotation = Quaternion.Euler(camrotation);
         VideoController.transform.position = pos;
