@@ -41,8 +41,8 @@ public class VideoControlDisplay : MonoBehaviour
     {
         // The state is compared by its enum name, so any state other than PLAYING, paused or
         // otherwise, starts playback.
-        string ss = Videoplayer.GetCurrentState().ToString();
-        if (ss == "PLAYING")
+        string state = Videoplayer.GetCurrentState().ToString();
+        if (state == "PLAYING")
         {
             Videoplayer.Pause();
         }
@@ -116,10 +116,10 @@ public class VideoControlDisplay : MonoBehaviour
             VideoController.SetActive(true);
             ControlPlayer.SetActive(true);
         }
-        string ss = Videoplayer.GetCurrentState().ToString();
+        string state = Videoplayer.GetCurrentState().ToString();
         float seekValue = Videoplayer.GetSeekBarValue();
         // Auto-hide applies only while playing past the very start with the controls open.
-        if (ss == "PLAYING" && seekValue > 0 && ControlPlayer.activeSelf)
+        if (state == "PLAYING" && seekValue > 0 && ControlPlayer.activeSelf)
         {
             float length = Vector3.Distance(Camera.main.transform.position, VideoController.transform.position);
             if (GvrControllerInput.State != GvrConnectionState.Connected)
@@ -190,7 +190,7 @@ public class VideoControlDisplay : MonoBehaviour
             }
         }
         // Checked last, so GoBack overrides whatever this frame already switched on.
-        if (ss == "END" || ss == "ERROR")
+        if (state == "END" || state == "ERROR")
         {
             GoBack();
         }

@@ -22,8 +22,8 @@ public class VideoPlayControlIcon : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        string ss = Videoplayer.GetCurrentState().ToString();
-        if (ss == "PLAYING")
+        string state = Videoplayer.GetCurrentState().ToString();
+        if (state == "PLAYING")
         {
             // The flags rebuild the sprite only when the state changes, not every frame.
             if (!isplay)
