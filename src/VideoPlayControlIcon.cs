@@ -29,7 +29,7 @@ public class VideoPlayControlIcon : MonoBehaviour
             if (!isplay)
             {
                 // The sprite covers the whole texture with its pivot at the bottom-left.
-                img.sprite = Sprite.Create(pause.texture, new Rect(0f, 0f, pause.texture.width, pause.texture.height), new Vector2(0, 0));
+                img.sprite = Sprite.Create(pause.texture, new Rect(0f, 0f, pause.texture.width, pause.texture.height), Vector2.zero);
                 isplay = true;
                 ispause = false;
             }
@@ -38,7 +38,7 @@ public class VideoPlayControlIcon : MonoBehaviour
         {
             if (!ispause)
             {
-                img.sprite = Sprite.Create(play.texture, new Rect(0f, 0f, play.texture.width, play.texture.height), new Vector2(0, 0));
+                img.sprite = Sprite.Create(play.texture, new Rect(0f, 0f, play.texture.width, play.texture.height), Vector2.zero);
                 isplay = false;
                 ispause = true;
             }
