@@ -117,13 +117,12 @@ public class VideosInfos : MonoBehaviour
         CR_Running = true;
         if (!BannerLoaded)
         {
-            VideosInfos videosinfos = gameObject.GetComponent<VideosInfos>();
             RawImage img = VideosThumb.GetComponent<RawImage>();
-            RawImage backcolor = this.GetComponent<RawImage>();
+            RawImage backcolor = GetComponent<RawImage>();
             RawImage LogoOff = LogoBackground.GetComponent<RawImage>();
             // The cache file name is the banner URL with one fixed prefix removed; any other URL
             // keeps its full text.
-            string iconName = videosinfos.VideoBanner.Replace("http://centerv3.norrator.com/fileupload/files/", string.Empty);
+            string iconName = VideoBanner.Replace("http://centerv3.norrator.com/fileupload/files/", string.Empty);
             string path = System.IO.Path.Combine(Application.persistentDataPath, iconName);
             // Names resolving outside persistentDataPath, such as absolute paths or ones with
             // "..", are never read from or written to disk.
@@ -146,7 +145,7 @@ public class VideosInfos : MonoBehaviour
             }
             else
             {
-                WWW imageIcon = new WWW(videosinfos.VideoBanner);
+                WWW imageIcon = new WWW(VideoBanner);
                 yield return imageIcon;
                 var bytes = imageIcon.bytes;
                 bool failed = !string.IsNullOrEmpty(imageIcon.error);

@@ -124,11 +124,10 @@ public class VideosInfosdetails : MonoBehaviour
     IEnumerator CheckBanner()
     {
         CR_Running = true;
-        VideosInfosdetails videosinfos = gameObject.GetComponent<VideosInfosdetails>();
         RawImage img = VideosThumb.GetComponent<RawImage>();
         // The cache name is VideoImg1 with one fixed prefix removed; other URLs keep their full
         // text.
-        string iconName = videosinfos.VideoImg1.Replace("http://centerv3.norrator.com/fileupload/files/", string.Empty);
+        string iconName = VideoImg1.Replace("http://centerv3.norrator.com/fileupload/files/", string.Empty);
         string path = System.IO.Path.Combine(Application.persistentDataPath, iconName);
         // Paths resolving outside persistentDataPath are fetched every time and never written.
         bool cacheable = IsInsideFolder(path, Application.persistentDataPath);
@@ -155,7 +154,7 @@ public class VideosInfosdetails : MonoBehaviour
         }
         else
         {
-            WWW imageIcon = new WWW(videosinfos.VideoImg1);
+            WWW imageIcon = new WWW(VideoImg1);
             yield return imageIcon;
             var bytes = imageIcon.bytes;
             bool failed = !string.IsNullOrEmpty(imageIcon.error);
