@@ -70,16 +70,19 @@ namespace UnityEngine
         public static int targetFrameRate;
         public static event Action quitting;
 
-        /// <summary>A per-user folder unless the host sets another; it is made when asked for.</summary>
+        /// <summary>A per-user folder unless the host sets another; it is made once, when set or first asked for.</summary>
         public static string persistentDataPath
         {
             get
             {
-                dataPath ??= Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "VR360Videos");
-                Directory.CreateDirectory(dataPath);
+                if (dataPath == null) persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "VR360Videos");
                 return dataPath;
             }
-            set => dataPath = value;
+            set
+            {
+                dataPath = value;
+                Directory.CreateDirectory(value);
+            }
         }
 
         public static void Quit() => quitting?.Invoke();
